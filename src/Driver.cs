@@ -99,11 +99,11 @@ public class Driver : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving any collider other than grass sets onRoad to true. Leaving grass sets it to false.
+    /// Leaving any collider, grass included, sets onRoad to true.
     /// </summary>
     void OnTriggerExit2D(Collider2D other)
     {
-        CheckIfOnRoad(other);
+        onRoad = true;
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -123,6 +123,16 @@ public class GameTests
     }
 
     [Fact]
+    public void GrassHalvesTheSpeedOnlyUntilTheCarLeavesIt()
+    {
+        Program.Drive(0, 1, 0.5f);
+        Program.Drive(1, 0, 0.6f);
+        Assert.Equal(5, DistanceDriven(1), 3);
+        Program.Drive(1, 0, 1);
+        Assert.Equal(10, DistanceDriven(1), 3);
+    }
+
+    [Fact]
     public void TheCameraStandsOverTheCar()
     {
         Program.Drive(1, 1, 0.5f);
