@@ -99,11 +99,14 @@ public class Driver : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving any collider, grass included, sets onRoad to true.
+    /// Leaving the grass sets onRoad to true. Leaving any other collider leaves it as it is.
     /// </summary>
     void OnTriggerExit2D(Collider2D other)
     {
-        onRoad = true;
+        if (other.tag == "Grass")
+        {
+            onRoad = true;
+        }
     }
 
     void OnTriggerEnter2D(Collider2D other)
@@ -133,7 +136,6 @@ public class Driver : MonoBehaviour
         }
         else
         {
-            onRoad = true;
             Debug.Log(onRoad);
         }
     }
