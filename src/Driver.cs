@@ -74,12 +74,10 @@ public class Driver : MonoBehaviour
             }
 
 
-            float finalMoveSpeed = boostSpeed;
-
             float steerAmount = Input.GetAxis("Horizontal") * steerSpeed * Time.deltaTime;
             // boostSpeed multiplies moveSpeed. With a boost, 1 + 0.8 gives 1.8 times speed for 5
             // seconds. A second pickup before expiry stacks this to 2.6.
-            float moveAmount = Input.GetAxis("Vertical") * (moveSpeed * finalMoveSpeed) * Time.deltaTime;
+            float moveAmount = Input.GetAxis("Vertical") * (moveSpeed * boostSpeed) * Time.deltaTime;
 
 
             if (onRoad == false)
